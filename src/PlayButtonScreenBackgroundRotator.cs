@@ -35,7 +35,7 @@ public class PlayButtonScreenBackgroundRotator : MonoBehaviour
 	/// <summary>
 	/// The fade in color
 	/// </summary>
-	private Color fadeInColor = new Color(1,1,1);
+	private Color fadeInColor = new Color(1,1,1,0);
 	
 	/// <summary>
 	/// The fade out color
