@@ -21,7 +21,7 @@ namespace UnityEngine
 		public static List<GameObject> objects = new List<GameObject>();
 		public static bool running;
 		public static bool quit;
-		private static List<(float due, MonoBehaviour target, string method)> invokes = new List<(float, MonoBehaviour, string)>();
+		internal static List<(float due, MonoBehaviour target, string method)> invokes = new List<(float, MonoBehaviour, string)>();
 
 		/// <summary>
 		/// Starts from an empty scene
@@ -33,11 +33,6 @@ namespace UnityEngine
 			running = quit = false;
 			Time.time = Time.realtimeSinceStartup = 0f;
 			Time.timeScale = 1f;
-		}
-
-		public static void Invoke(MonoBehaviour target, string method, float seconds)
-		{
-			invokes.Add((Time.time + seconds, target, method));
 		}
 
 		/// <summary>
@@ -188,7 +183,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time)
 		{
-			Engine.Invoke(this, methodName, time);
+			Engine.invokes.Add((Time.time + time, this, methodName));
 		}
 
 		internal void Call(string methodName, object value = null)
