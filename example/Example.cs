@@ -176,7 +176,7 @@ public static class Example
 	/// </summary>
 	public static string Changes(Dictionary<GameObject, string> before)
 	{
-		string changes = string.Concat(Engine.objects.Where(o => !before.ContainsKey(o) || before[o] != State(o)).Select(o => o.name + ": " + State(o) + "\n"));
+		string changes = string.Concat(Engine.objects.Select(o => (o, state: State(o))).Where(s => !before.ContainsKey(s.o) || before[s.o] != s.state).Select(s => s.o.name + ": " + s.state + "\n"));
 		return changes + "time scale " + Number(Time.timeScale) + (Engine.quit ? "\nquit\n" : "\n");
 	}
 	
