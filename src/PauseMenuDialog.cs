@@ -31,6 +31,11 @@ public class PauseMenuDialog : MonoBehaviour
 		{
 			DisableNextLevelButton();
 		}
+		else
+		{
+			nextLevelButton.enabled = true;
+			nextLevelButton.gameObject.GetComponent<tk2dSprite>().color = new Color(1,1,1,1);
+		}
 		
 		// Begin fade-in effect
 		ScreenFader.FadeIn(0.0f);		
@@ -126,8 +131,8 @@ public class PauseMenuDialog : MonoBehaviour
 	protected void DisableNextLevelButton()
 	{
 		// Disabling the tk2dButton component stops presses while the button stays visible, dimmed
-		// to half alpha as a cue. Nothing in this class re-enables it, so once disabled it stays
-		// disabled for the life of the dialog.
+		// to half alpha as a cue. OnEnable turns it back on when the dialog opens on a level that
+		// has a next one.
 		nextLevelButton.enabled = false;
 		nextLevelButton.gameObject.GetComponent<tk2dSprite>().color = new Color(1,1,1,0.5f);
 	}

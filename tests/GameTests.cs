@@ -108,6 +108,13 @@ public class GameTests
 		Assert.Equal(0.5f, C<tk2dSprite>("nextLevelButton").color.a);
 		Assert.True(Active("pauseDialog"));
 		Assert.Equal(LevelLoader.LevelsPerBook - 1, LevelLoader.currentLevel);
+
+		// Opened again once the level selection screen has set a level with a next one
+		Run("click resumeButton");
+		LevelLoader.currentLevel = 0;
+		Run("click pauseButton");
+		Assert.True(C<tk2dButton>("nextLevelButton").enabled);
+		Assert.Equal(1f, C<tk2dSprite>("nextLevelButton").color.a);
 	}
 
 	[Fact]
