@@ -90,7 +90,7 @@ public class tk2dButton : MonoBehaviour
 	/// </summary>
 	public void Press()
 	{
-		if(enabled && gameObject.active)
+		if(isLive)
 		{
 			targetObject.SendMessage(messageName);
 		}
