@@ -92,8 +92,8 @@ public class PlayButtonScreenMouseChar : MonoBehaviour {
 	private void PlayRandomAnimation()
 	{
 		// Integer arguments give 0 to 3 inclusive, so each branch below is picked with equal
-		// chance. The result is stored as a float, so the exact equality tests hold.
-		float random = UnityEngine.Random.Range(0, 4);
+		// chance.
+		int random = UnityEngine.Random.Range(0, 4);
 		if(random == 0 )
 		{
 			PlayAnimation(MouseCharAnimation.PeekFromBottom);
