@@ -49,7 +49,7 @@ public class PlayButtonScreenBadfly : MonoBehaviour {
 			{
 				// Moves 200 units per second horizontally, while the sine term adds a vertical bob
 				// of at most 0.5 per frame.
-				transform.Translate(200 * Time.deltaTime , Mathf.Sin(Time.realtimeSinceStartup * 1) * 0.5f  , 0);
+				transform.Translate(200 * Time.deltaTime , Mathf.Sin(Time.realtimeSinceStartup) * 0.5f  , 0);
 				// The fly turns around only once it is 300 units past the right edge, so it is
 				// fully out of sight first.
 				if(gameObject.transform.position.x > (GetCameraWidth() + 300f))
@@ -65,7 +65,7 @@ public class PlayButtonScreenBadfly : MonoBehaviour {
 			}			
 			else if(flyingToTheLeft)
 			{
-				transform.Translate(-200 * Time.deltaTime , Mathf.Sin(Time.realtimeSinceStartup * 1) * 0.5f  , 0);
+				transform.Translate(-200 * Time.deltaTime , Mathf.Sin(Time.realtimeSinceStartup) * 0.5f  , 0);
 				if(gameObject.transform.position.x < (-300f))
 				{
 					sprite.FlipX();	
